@@ -1,0 +1,118 @@
+using RAIN.Core;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/* Class RebotAI use controll the enemy ai behavour, life, bullet, effect, sound
+ */
+public class RebotAI : MonoBehaviour
+{
+    public Transform Target;
+    public Transform BulletSpawnPnt;
+    public Transform SecondBulletSpawnPnt;
+    public GameObject BulletObjt;
+    public GameObject ExplosionPrefab;
+    public GameObject ImageLifes, DamageRebot;
+    private AudioSource source;
+    public AudioClip BulletSound;
+    private float Distance;
+    public float speed, LifeValue;
+    private Animation anim;
+    private Image ImageLife;
+    private AIRig agent;
+    // Use this for initialization
+    void Start()
+    {
+        source = GetComponent<AudioSource>();
+        anim = GetComponent<Animation>();
+        agent = GetComponentInChildren<AIRig>();
+        StartCoroutine(startidle());
+        ImageLife = ImageLifes.GetComponent<Image>();
+    }
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (ImageLife.fillAmount <= 0.1)
+        {
+            source.Play();
+            GameObject explosion = Instantiate(DamageRebot, transform.position, transform.rotation) as GameObject;
+            Destroy(gameObject);
+            Destroy(explosion, 5f);
+        }
+
+
+    }
+    // Robot waits idle until the light is on, then it starts shooting
+    IEnumerator startidle()
+    {
+        yield return new WaitForSeconds(0.7f);
+        Target = GameObject.FindWithTag("ObjectPlayer").transform;
+        Distance = Vector3.Distance(Target.transform.position, transform.position);
+        if (agent.AI.WorkingMemory.GetItem<bool>("isLight") == false)
+        {
+            StartCoroutine(startidle());
+        }
+        else if (agent.AI.WorkingMemory.GetItem<bool>("isLight"))
+        {
+            var time = 0.5f;
+            StartCoroutine(FireStart(0.5f));
+            StopCoroutine(startidle());
+        }
+    }
+    // start bullet instantiate for the player
+    IEnumerator FireStart(float y)
+    {
+        yield return new WaitForSeconds(y);
+        if (agent.AI.WorkingMemory.GetItem<bool>("isLight") == false)
+        {
+            StartCoroutine(startidle());
+            StopCoroutine(FireStart(0));
+        }
+        else if (agent.AI.WorkingMemory.GetItem<bool>("isLight"))
+        {
+            var time = 1.9f;
+            StartCoroutine(FireStart(time));
+            BulletInstantiate();
+            StartCoroutine(LookAt());
+        }
+    }
+    void BulletInstantiate()
+    {
+        source.clip = BulletSound;
+        source.Play();
+        GameObject SpaceShipObject = Instantiate(BulletObjt, BulletSpawnPnt.transform.position, BulletSpawnPnt.transform.rotation) as GameObject;
+        SpaceShipObject.GetComponent<Rigidbody>().velocity = BulletSpawnPnt.forward * speed;
+        if (SecondBulletSpawnPnt != null)
+        {
+
+            GameObject Objct = Instantiate(BulletObjt, SecondBulletSpawnPnt.transform.position, SecondBulletSpawnPnt.transform.rotation) as GameObject;
+            Objct.GetComponent<Rigidbody>().velocity = SecondBulletSpawnPnt.forward * speed;
+            Destroy(Objct, 4f);
+        }
+    
+        Destroy(SpaceShipObject, 4f);
+    }
+    IEnumerator LookAt()
+    {
+        yield return new WaitForSeconds(0.5f);
+        transform.LookAt(Target);
+    }
+    void OnCollisionEnter(Collision collision)
+    {
+
+        if (collision.gameObject.tag == "PlayerBullet")
+        {
+            collision.gameObject.SetActive(false);
+            ContactPoint contact = collision.contacts[0];
+            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
+            Vector3 position = contact.point;
+
+            GameObject explosion = Instantiate(ExplosionPrefab, position, rotation) as GameObject;
+            collision.gameObject.SetActive(false);
+            Destroy(explosion, 1f);
+            ImageLife.fillAmount -= LifeValue;
+
+        }
+    }
+}
