@@ -4,7 +4,7 @@
 using UnityEngine;
 
 public class RotateFireObject : MonoBehaviour {
-	public VirtualJoyStick TankJoyStick;
+	public JoyStickFire TankJoyStick;
 	private float rotationRightLeft;
 	private float rotationUpDown;
 	private float rotationYvalue, rotationZvalue;
@@ -17,7 +17,7 @@ public class RotateFireObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		TankJoyStick = GameObject.FindGameObjectWithTag ("PlayerJoyStick").GetComponent<VirtualJoyStick>();
+		TankJoyStick = GameObject.FindGameObjectWithTag ("PlayerJoyStick").GetComponent<JoyStickFire>();
 		rotationYvalue = transform.eulerAngles.y;
 		rotationZvalue = transform.eulerAngles.z;
 		rotationRightLeft = TankJoyStick.Horizontal () * speed;
