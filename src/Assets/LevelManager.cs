@@ -179,6 +179,7 @@ public class LevelManager : MonoBehaviour {
     }
     
 void Update () {
+		EnemyTanks = GameObject.FindGameObjectsWithTag ("EnemyTank");
 		if (assignLevel == 14) {
 
 			
