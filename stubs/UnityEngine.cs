@@ -437,7 +437,8 @@ namespace UnityEngine
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			// All Starts, also of what appears meanwhile, before any Update.
-			for (var fresh = Running(); fresh.Count > 0; fresh = Running().Where(b => !started.Contains(b)).ToList())
+			List<MonoBehaviour> fresh;
+			while ((fresh = Running().Where(b => !started.Contains(b)).ToList()).Count > 0)
 				foreach (var b in fresh.Where(b => Runs(b) && started.Add(b)))
 					Send(b, "Start");
 			var all = Running();
