@@ -153,7 +153,7 @@ namespace UnityEngine
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T GetComponentInChildren<T>() => GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
-		static IEnumerable<GameObject> Live => Host.scene.Where(g => g.activeInHierarchy);
+		internal static IEnumerable<GameObject> Live => Host.scene.Where(g => g.activeInHierarchy);
 		public static GameObject Find(string name) => Live.FirstOrDefault(g => g.name == name);
 		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Live.FirstOrDefault(g => g.tag == tag);
@@ -397,7 +397,7 @@ namespace UnityEngine
 		}
 
 		static bool Runs(MonoBehaviour b) => !b.gameObject.destroyed && b.gameObject.activeInHierarchy && b.enabled;
-		static List<MonoBehaviour> Running() => scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+		static List<MonoBehaviour> Running() => GameObject.Live.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(Runs).ToList();
 
 		// Unity messages are private methods found by name; an exception is logged and the frame goes on.
 		static void Send(MonoBehaviour b, string message, params object[] args)
@@ -464,7 +464,7 @@ namespace UnityEngine
 
 		static void Physics()
 		{
-			var bodies = scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToList();
+			var bodies = GameObject.Live.Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToList();
 			foreach (var body in bodies)
 				body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
 			var now = new HashSet<(Rigidbody, Rigidbody)>();
