@@ -29,7 +29,7 @@ public class OtherObjectHit : MonoBehaviour {
     {
 		if (collision.gameObject.tag == "OtherObjectExplosn") {
 			Audio = true;
-			GameObject explosion = Instantiate (ExplosionPrefab, transform.position, transform.rotation) as GameObject;
+			GameObject explosion = Instantiate (ExplosionPrefab, transform.position, transform.rotation);
 			Destroy (explosion, 1f);
 		}
 	}

@@ -36,7 +36,7 @@ public class RebotAI : MonoBehaviour
         if (ImageLife.fillAmount <= 0.1)
         {
             source.Play();
-            GameObject explosion = Instantiate(DamageRebot, transform.position, transform.rotation) as GameObject;
+            GameObject explosion = Instantiate(DamageRebot, transform.position, transform.rotation);
             Destroy(gameObject);
             Destroy(explosion, 5f);
         }
@@ -48,7 +48,7 @@ public class RebotAI : MonoBehaviour
     {
         yield return new WaitForSeconds(0.7f);
         Target = GameObject.FindWithTag("ObjectPlayer").transform;
-        Distance = Vector3.Distance(Target.transform.position, transform.position);
+        Distance = Vector3.Distance(Target.position, transform.position);
         if (agent.AI.WorkingMemory.GetItem<bool>("isLight") == false)
         {
             StartCoroutine(startidle());
@@ -81,12 +81,12 @@ public class RebotAI : MonoBehaviour
     {
         source.clip = BulletSound;
         source.Play();
-        GameObject SpaceShipObject = Instantiate(BulletObjt, BulletSpawnPnt.transform.position, BulletSpawnPnt.transform.rotation) as GameObject;
+        GameObject SpaceShipObject = Instantiate(BulletObjt, BulletSpawnPnt.position, BulletSpawnPnt.rotation);
         SpaceShipObject.GetComponent<Rigidbody>().velocity = BulletSpawnPnt.forward * speed;
         if (SecondBulletSpawnPnt != null)
         {
 
-            GameObject Objct = Instantiate(BulletObjt, SecondBulletSpawnPnt.transform.position, SecondBulletSpawnPnt.transform.rotation) as GameObject;
+            GameObject Objct = Instantiate(BulletObjt, SecondBulletSpawnPnt.position, SecondBulletSpawnPnt.rotation);
             Objct.GetComponent<Rigidbody>().velocity = SecondBulletSpawnPnt.forward * speed;
             Destroy(Objct, 4f);
         }
@@ -108,7 +108,7 @@ public class RebotAI : MonoBehaviour
             Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 position = contact.point;
 
-            GameObject explosion = Instantiate(ExplosionPrefab, position, rotation) as GameObject;
+            GameObject explosion = Instantiate(ExplosionPrefab, position, rotation);
             collision.gameObject.SetActive(false);
             Destroy(explosion, 1f);
             ImageLife.fillAmount -= LifeValue;

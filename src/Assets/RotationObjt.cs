@@ -11,9 +11,9 @@ public class RotationObjt : MonoBehaviour {
 	{
 		if (RTCTankController.speed >= 5f&&transform.rotation != CurrentRotation) {
 			transform.rotation=Quaternion.Slerp(transform.rotation,CurrentRotation,Time.deltaTime*.5f);
-			GunDirection.transform.rotation=CurrentRotation;
+			GunDirection.rotation=CurrentRotation;
 		} else {
-			CurrentRotation=GunDirection.transform.rotation;
+			CurrentRotation=GunDirection.rotation;
 		}
 
 	}

@@ -22,7 +22,7 @@ public class BulletHit : MonoBehaviour
         shakeTime += Time.deltaTime;
         if (shakeTime < 0.2f)
         {
-            transform.localPosition = startPosition + Vector3.up * (0.05f * (float)System.Math.Sin(shakeTime * 100));
+            transform.localPosition = startPosition + Vector3.up * (0.05f * System.MathF.Sin(shakeTime * 100));
         }
         else
         {

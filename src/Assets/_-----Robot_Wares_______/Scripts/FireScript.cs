@@ -56,9 +56,9 @@ public class FireScript : MonoBehaviour
             fire = false;
             // Instntiat a  gameoject copy of a gameobject
 
-            bullet = Instantiate(Bullet, InstantiatePoint.transform.position, InstantiatePoint.transform.rotation) as GameObject;
-            GameObject particleObject = Instantiate(ParticlerEffect, InstantiatePoint.transform.position, InstantiatePoint.transform.rotation) as GameObject;
-            ParticulorBullet = Instantiate(ParticulorEffectBulet, InstantiatePoint.transform.position, InstantiatePoint.transform.rotation) as GameObject;
+            bullet = Instantiate(Bullet, InstantiatePoint.position, InstantiatePoint.rotation);
+            GameObject particleObject = Instantiate(ParticlerEffect, InstantiatePoint.position, InstantiatePoint.rotation);
+            ParticulorBullet = Instantiate(ParticulorEffectBulet, InstantiatePoint.position, InstantiatePoint.rotation);
 
             bullet.GetComponent<Rigidbody>().AddForce(transform.forward * 4000f);
             Destroy(ParticulorBullet, 3);

@@ -180,8 +180,8 @@ public class GameManager : MonoBehaviour
     LevelCompleted();
     GameTime -= Time.deltaTime;
 
-    int Mintue = (int)(GameTime) / 60;
-    int Second = (int)(GameTime) % 60;
+    int Mintue = (int)GameTime / 60;
+    int Second = (int)GameTime % 60;
     int MintusColon = (int)(GameTime * 100) % 100;
     if (GameTime > 0)
     {
