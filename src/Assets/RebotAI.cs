@@ -55,15 +55,14 @@ public class RebotAI : MonoBehaviour
         }
         else if (agent.AI.WorkingMemory.GetItem<bool>("isLight"))
         {
-            var time = 0.5f;
             StartCoroutine(FireStart(0.5f));
             StopCoroutine(startidle());
         }
     }
     // start bullet instantiate for the player
-    IEnumerator FireStart(float y)
+    IEnumerator FireStart(float delay)
     {
-        yield return new WaitForSeconds(y);
+        yield return new WaitForSeconds(delay);
         if (agent.AI.WorkingMemory.GetItem<bool>("isLight") == false)
         {
             StartCoroutine(startidle());
@@ -71,8 +70,7 @@ public class RebotAI : MonoBehaviour
         }
         else if (agent.AI.WorkingMemory.GetItem<bool>("isLight"))
         {
-            var time = 1.9f;
-            StartCoroutine(FireStart(time));
+            StartCoroutine(FireStart(1.9f));
             BulletInstantiate();
             StartCoroutine(LookAt());
         }
@@ -81,17 +79,17 @@ public class RebotAI : MonoBehaviour
     {
         source.clip = BulletSound;
         source.Play();
-        GameObject SpaceShipObject = Instantiate(BulletObjt, BulletSpawnPnt.position, BulletSpawnPnt.rotation);
-        SpaceShipObject.GetComponent<Rigidbody>().velocity = BulletSpawnPnt.forward * speed;
+        GameObject bullet = Instantiate(BulletObjt, BulletSpawnPnt.position, BulletSpawnPnt.rotation);
+        bullet.GetComponent<Rigidbody>().velocity = BulletSpawnPnt.forward * speed;
         if (SecondBulletSpawnPnt != null)
         {
 
-            GameObject Objct = Instantiate(BulletObjt, SecondBulletSpawnPnt.position, SecondBulletSpawnPnt.rotation);
-            Objct.GetComponent<Rigidbody>().velocity = SecondBulletSpawnPnt.forward * speed;
-            Destroy(Objct, 4f);
+            GameObject secondBullet = Instantiate(BulletObjt, SecondBulletSpawnPnt.position, SecondBulletSpawnPnt.rotation);
+            secondBullet.GetComponent<Rigidbody>().velocity = SecondBulletSpawnPnt.forward * speed;
+            Destroy(secondBullet, 4f);
         }
     
-        Destroy(SpaceShipObject, 4f);
+        Destroy(bullet, 4f);
     }
     IEnumerator LookAt()
     {
