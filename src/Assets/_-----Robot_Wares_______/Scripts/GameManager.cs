@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
   public GameObject LoadingPanl;
   public FireScript firePlayer;
   public GameObject[] Enemys;
-  private int assingLevel;
+  private int assignLevel;
   public static bool SliderActive = true;
   // Game Timmer  Text to display the game timne
   private float GameTime;
@@ -28,14 +28,14 @@ public class GameManager : MonoBehaviour
 
   public static GameManager GameMngerStatic;
   public static Slider sliderValue;
-  private bool levelfaildPnlCall;
+  private bool levelFailedPanelShown;
 
   private AdmobMIRETRA_Interstitial admobinter;
-  private bool adsvar;
+  private bool adShown;
   // Use this for initialization
   void Start()
   {
- 		adsvar=false;
+ 		adShown=false;
 
     Time.timeScale = 1;
     LoadingPanl.SetActive(false);
@@ -48,10 +48,10 @@ public class GameManager : MonoBehaviour
     Time.timeScale = 1;
     EnemysCount = 0;
 
-    assingLevel = PlayerPrefs.GetInt("SceneLevel1");
-    LevelNum.text = "Level:" + assingLevel.ToString();
+    assignLevel = PlayerPrefs.GetInt("SceneLevel1");
+    LevelNum.text = "Level:" + assignLevel.ToString();
 
-    if (assingLevel == 1)
+    if (assignLevel == 1)
     {
       // take the gamaeme time
 
@@ -59,97 +59,97 @@ public class GameManager : MonoBehaviour
       // total enemy in level1
       TotalEnemys = 2;
     }
-    if (assingLevel == 2)
+    if (assignLevel == 2)
     {
       GameTime = 150;
       TotalEnemys = 3;
     }
-    if (assingLevel == 3)
+    if (assignLevel == 3)
     {
       GameTime = 330;
       TotalEnemys = 4;
     }
-    if (assingLevel == 4)
+    if (assignLevel == 4)
     {
       GameTime = 370;
       TotalEnemys = 5;
     }
-    if (assingLevel == 5)
+    if (assignLevel == 5)
     {
       GameTime = 400;
       TotalEnemys = 5;
     }
-    if (assingLevel == 6)
+    if (assignLevel == 6)
     {
       GameTime = 500;
       TotalEnemys = 5;
     }
-    if (assingLevel == 7)
+    if (assignLevel == 7)
     {
       GameTime = 600;
       TotalEnemys = 6;
     }
-    if (assingLevel == 8)
+    if (assignLevel == 8)
     {
       GameTime = 700;
       TotalEnemys = 7;
     }
-    if (assingLevel == 9)
+    if (assignLevel == 9)
     {
       GameTime = 800;
       TotalEnemys = 8;
     }
-    if (assingLevel == 10)
+    if (assignLevel == 10)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 11)
+    if (assignLevel == 11)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 12)
+    if (assignLevel == 12)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 13)
+    if (assignLevel == 13)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 14)
+    if (assignLevel == 14)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 15)
+    if (assignLevel == 15)
     {
       GameTime = 920;
       TotalEnemys = 10;
     }
-    if (assingLevel == 16)
+    if (assignLevel == 16)
     {
       GameTime = 940;
       TotalEnemys = 10;
     }
-    if (assingLevel == 17)
+    if (assignLevel == 17)
     {
       GameTime = 950;
       TotalEnemys = 10;
     }
-    if (assingLevel == 18)
+    if (assignLevel == 18)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 19)
+    if (assignLevel == 19)
     {
       GameTime = 900;
       TotalEnemys = 10;
     }
-    if (assingLevel == 20)
+    if (assignLevel == 20)
     {
       GameTime = 900;
       TotalEnemys = 10;
@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour
   // for level completde
   private void StartingGame()
   {
-    levelfaildPnlCall = false;
+    levelFailedPanelShown = false;
     EnemysCount = 0;
     PausePanel.SetActive(false);
     LevelCompltePanel.SetActive(false);
@@ -180,12 +180,12 @@ public class GameManager : MonoBehaviour
     LevelCompleted();
     GameTime -= Time.deltaTime;
 
-    int Mintue = (int)GameTime / 60;
+    int Minute = (int)GameTime / 60;
     int Second = (int)GameTime % 60;
-    int MintusColon = (int)(GameTime * 100) % 100;
+    int Hundredths = (int)(GameTime * 100) % 100;
     if (GameTime > 0)
     {
-      ShowTime.text = string.Format("{0:00}:{1:00}:{2:00}", Mintue, Second, MintusColon);
+      ShowTime.text = string.Format("{0:00}:{1:00}:{2:00}", Minute, Second, Hundredths);
     }
     else
     {
@@ -254,7 +254,7 @@ public class GameManager : MonoBehaviour
   {
     if (sliderValue.value <= 1 || GameTime < 1)
     {
-      FalsepanelAfter();
+      ShowLevelFailedPanel();
       AudioListener.pause = true;
 
       Time.timeScale = 0;
@@ -264,20 +264,20 @@ public class GameManager : MonoBehaviour
       LevelNum.enabled = false;
       NumberEenemy.enabled = false;
       ShowTime.enabled = false;
-			if(!adsvar){
+			if(!adShown){
 				admobinter.showInterstitialImmediately();
-				adsvar=true;
+				adShown=true;
 			}
     }
 
   }
 
-  private void FalsepanelAfter()
+  private void ShowLevelFailedPanel()
   {
-    if (!levelfaildPnlCall)
+    if (!levelFailedPanelShown)
     {
       LevelFalled.SetActive(true);
-      levelfaildPnlCall = true;
+      levelFailedPanelShown = true;
     }
 
   }
@@ -396,9 +396,9 @@ public class GameManager : MonoBehaviour
     ShowTime.enabled = false;
     Time.timeScale = 0;
     LevelCompltePanel.SetActive(true);
-			if(!adsvar){
+			if(!adShown){
 				admobinter.showInterstitialImmediately();
-				adsvar=true;
+				adShown=true;
 			}
   }
 
