@@ -20,13 +20,13 @@ public class LevelManager : MonoBehaviour {
     /* PostionPoint for Heilicopter to spawn 
     */
 	public Transform[] HelicoterSpawnPoint;
-	private int assignLevel, AfterSpawnValue1, AfterSpawnValue2, Instantiate1 = 1, Instantiate2 = 1, Instantiate3 = 1, Instantiate4 = 1, Instantiate5 = 1;
+	private int assignLevel, AfterSpawnValue1, AfterSpawnValue2, ExtraSpawn1 = 1, ExtraSpawn2 = 1, ExtraSpawn3 = 1, ExtraSpawn4 = 1, ExtraSpawn5 = 1;
 	public GameObject[] EnemyTanks, SpaceShips;
 	private int TotalSpawn, i;
 
 	void Start () {
 
-		Instantiate1 = 1; Instantiate2 = 1; Instantiate3 = 1; Instantiate4 = 1; Instantiate5 = 1;
+		ExtraSpawn1 = 1; ExtraSpawn2 = 1; ExtraSpawn3 = 1; ExtraSpawn4 = 1; ExtraSpawn5 = 1;
 		assignLevel = PlayerPrefs.GetInt ("SceneLevel1");
 		if (assignLevel == 1) {
 			Instantiate (Player, PlayerPostions [0].position, PlayerPostions [0].rotation);
@@ -204,13 +204,13 @@ void Update () {
 	}
 	IEnumerator Level12() {
 		yield return new WaitForSeconds (0.5f);
-		if (EnemyTanks.Length < 3 && Instantiate1 == 1) {
+		if (EnemyTanks.Length < 3 && ExtraSpawn1 == 1) {
 			Instantiate (Tank, TankLevel12 [4].position, TankLevel12 [4].rotation);
-			Instantiate1 = 2;
+			ExtraSpawn1 = 2;
 			StartCoroutine (Level12 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate2 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn2 == 1) {
 			Instantiate (Tank, TankLevel12 [5].position, TankLevel12 [5].rotation);
-			Instantiate2 = 2;
+			ExtraSpawn2 = 2;
 			StopCoroutine (Level12 ());
 		} else {
 			StartCoroutine (Level12 ());
@@ -219,9 +219,9 @@ void Update () {
 	IEnumerator Level16() {
 		yield return new WaitForSeconds (0.5f);
 
-		if (EnemyTanks.Length < 3 && Instantiate1 == 1) {
+		if (EnemyTanks.Length < 3 && ExtraSpawn1 == 1) {
 			Instantiate (BigTank, TankLevel16 [4].position, TankLevel16 [4].rotation);
-			Instantiate1 = 2;
+			ExtraSpawn1 = 2;
 			StopCoroutine (Level16 ());
 		} else {
 			StartCoroutine (Level16 ());
@@ -229,13 +229,13 @@ void Update () {
 	}
 	IEnumerator Level17() {
 		yield return new WaitForSeconds (0.5f);
-		if (EnemyTanks.Length < 3 && Instantiate1 == 1) {
+		if (EnemyTanks.Length < 3 && ExtraSpawn1 == 1) {
 			Instantiate (BigTank, TankLevel17 [4].position, TankLevel17 [4].rotation);
-			Instantiate1 = 2;
+			ExtraSpawn1 = 2;
 			StartCoroutine (Level17 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate2 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn2 == 1) {
 			Instantiate (BigTank, TankLevel17 [5].position, TankLevel17 [5].rotation);
-			Instantiate2 = 2;
+			ExtraSpawn2 = 2;
 			StopCoroutine (Level17 ());
 		} else {
 			StartCoroutine (Level17 ());
@@ -244,17 +244,17 @@ void Update () {
 	IEnumerator Level18() {
 		yield return new WaitForSeconds (0.5f);
 
-		if (EnemyTanks.Length < 3 && Instantiate1 == 1) {
+		if (EnemyTanks.Length < 3 && ExtraSpawn1 == 1) {
 			Instantiate (BigTank, TankLevel18 [4].position, TankLevel18 [4].rotation);
-			Instantiate1 = 2;
+			ExtraSpawn1 = 2;
 			StartCoroutine (Level18 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate2 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn2 == 1) {
 			Instantiate (BigTank, TankLevel18 [5].position, TankLevel18 [5].rotation);
-			Instantiate2 = 2;
+			ExtraSpawn2 = 2;
 			StartCoroutine (Level18 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate3 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn3 == 1) {
 			Instantiate (BigTank, TankLevel18 [6].position, TankLevel18 [6].rotation);
-			Instantiate3 = 2;
+			ExtraSpawn3 = 2;
 			StopCoroutine (Level17 ());
 		} else {
 			StartCoroutine (Level18 ());
@@ -263,21 +263,21 @@ void Update () {
 	}
 	IEnumerator Level20() {
 		yield return new WaitForSeconds (0.5f);
-		if (EnemyTanks.Length < 3 && Instantiate1 == 1) {
+		if (EnemyTanks.Length < 3 && ExtraSpawn1 == 1) {
 			Instantiate (Tank, TankLevel20 [4].position, TankLevel20 [4].rotation);
-			Instantiate1 = 2;
+			ExtraSpawn1 = 2;
 			StartCoroutine (Level20 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate2 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn2 == 1) {
 			Instantiate (Tank, TankLevel20 [5].position, TankLevel20 [5].rotation);
-			Instantiate2 = 2;
+			ExtraSpawn2 = 2;
 			StartCoroutine (Level20 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate3 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn3 == 1) {
 			Instantiate (BigTank, TankLevel20 [6].position, TankLevel20 [6].rotation);
-			Instantiate3 = 2;
+			ExtraSpawn3 = 2;
 			StartCoroutine (Level20 ());
-		} else if (EnemyTanks.Length < 3 && Instantiate4 == 1) {
+		} else if (EnemyTanks.Length < 3 && ExtraSpawn4 == 1) {
 			Instantiate (BigTank, TankLevel20 [6].position, TankLevel20 [6].rotation);
-			Instantiate3 = 4;
+			ExtraSpawn3 = 4;
 			StopCoroutine (Level20 ());
 		} else {
 			StartCoroutine (Level20 ());
