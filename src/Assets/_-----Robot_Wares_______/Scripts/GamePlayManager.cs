@@ -78,10 +78,10 @@ public class GamePlayManager : MonoBehaviour
 
   }
 
-  public void ButtonAction(string A)
+  public void ButtonAction(string action)
   {
 
-    if (A == "Play")
+    if (action == "Play")
     {
       SceneLevel1(1);
       MainPlayPanel.SetActive(false);
@@ -102,17 +102,17 @@ public class GamePlayManager : MonoBehaviour
 			admobinter.showInterstitialImmediately();
 
     }
-    if (A == "MoreGame")
+    if (action == "MoreGame")
     {
       Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.combatgame");
     }
 
-    if (A == "Exit")
+    if (action == "Exit")
     {
       Application.Quit();
     }
 
-    if (A == "Setting")
+    if (action == "Setting")
     {
       MainPlayPanel.SetActive(false);
 
@@ -125,7 +125,7 @@ public class GamePlayManager : MonoBehaviour
       SettingBtn.interactable = false;
       LevelGunPlayPanel.GetComponent<Image>().enabled = false;
     }
-    if (A == "Back")
+    if (action == "Back")
     {
       MainPlayPanel.SetActive(true);
 
@@ -133,7 +133,7 @@ public class GamePlayManager : MonoBehaviour
       LevelGunPlayPanel.SetActive(false);
 			admobinter.showInterstitial();
     }
-    if (A == "GunPanel")
+    if (action == "GunPanel")
     {
       SettingPanel.SetActive(false);
       GunsButn.interactable = false;
@@ -144,7 +144,7 @@ public class GamePlayManager : MonoBehaviour
       LevelButtons2.SetActive(false);
       LevelGunPlayPanel.GetComponent<Image>().enabled = true;
     }
-    if (A == "Levels")
+    if (action == "Levels")
     {
       GunsButn.interactable = true;
       LevelsButn.interactable = false;
@@ -157,7 +157,7 @@ public class GamePlayManager : MonoBehaviour
       LevelButtons2.SetActive(false);
       LevelGunPlayPanel.GetComponent<Image>().enabled = true;
     }
-    if (A == "Level1")
+    if (action == "Level1")
     {
       PlayerPrefs.SetString("LevelActive", "Active1");
       LevelButtons1.SetActive(true);
@@ -165,7 +165,7 @@ public class GamePlayManager : MonoBehaviour
       SceneLevelButn[0].interactable = false;
       SceneLevelButn[1].interactable = true;
     }
-    if (A == "Level2")
+    if (action == "Level2")
     {
       PlayerPrefs.SetString("LevelActive", "Active2");
       LevelButtons1.SetActive(false);
@@ -174,7 +174,7 @@ public class GamePlayManager : MonoBehaviour
       SceneLevelButn[0].interactable = true;
     }
 
-    if (A == "GamePlayScene")
+    if (action == "GamePlayScene")
     {
       LoadingPanel.SetActive(true);
 
