@@ -7,28 +7,28 @@ using UnityEngine;
 
 public class OtherObjectHit : MonoBehaviour {
     public GameObject ExplosionPrefab;
-    private bool Audio;
+    private bool Hit;
     public AudioClip BulletSound;
     private AudioSource source;
 	// Use this for initialization
 		void Start () {
 		source = GetComponent<AudioSource>();
-		Audio = false;
+		Hit = false;
 	}
 	// Update is called once per frame
 	void Update () {
-	if (Audio) {
+	if (Hit) {
 			source.clip = BulletSound;
 			source.Play();
 			gameObject.SetActive(false);
-			Audio = false;
+			Hit = false;
 		}
 	}
 	void SoundPlay() { }
 	void OnCollisionEnter(Collision collision)
     {
 		if (collision.gameObject.tag == "OtherObjectExplosn") {
-			Audio = true;
+			Hit = true;
 			GameObject explosion = Instantiate (ExplosionPrefab, transform.position, transform.rotation);
 			Destroy (explosion, 1f);
 		}
